@@ -1,0 +1,13 @@
+// Stand-in for Unity's UI: only the members that src/ and the start call.
+namespace UnityEngine.UI
+{
+    public class Image : Component
+    {
+        public Sprite sprite;
+    }
+
+    public class Text : Component
+    {
+        public string text;
+    }
+}
