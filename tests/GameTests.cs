@@ -220,21 +220,24 @@ public class GameTests
         Assert.Equal(2, Count("Banner ad banner-ad-unit at the Bottom"));
     }
 
+    static void AssertSound(bool muted, string sprite)
+    {
+        Assert.Equal(muted, GameObject.Find("Music").GetComponent<AudioSource>().mute);
+        Assert.Equal(sprite, GameObject.Find("Sound").GetComponent<Image>().sprite.name);
+    }
+
     [Fact]
     public void SoundButtonMutesAndTheChoiceIsKept()
     {
         Launch();
-        Assert.False(GameObject.Find("Music").GetComponent<AudioSource>().mute);
+        AssertSound(false, "on");
         Run("sound");
-        Assert.True(GameObject.Find("Music").GetComponent<AudioSource>().mute);
-        Assert.Equal("off", GameObject.Find("Sound").GetComponent<Image>().sprite.name);
+        AssertSound(true, "off");
 
         Run("new");
-        Assert.True(GameObject.Find("Music").GetComponent<AudioSource>().mute);
-        Assert.Equal("off", GameObject.Find("Sound").GetComponent<Image>().sprite.name);
+        AssertSound(true, "off");
         Run("sound");
-        Assert.False(GameObject.Find("Music").GetComponent<AudioSource>().mute);
-        Assert.Equal("on", GameObject.Find("Sound").GetComponent<Image>().sprite.name);
+        AssertSound(false, "on");
         Assert.Equal(1, PlayerPrefs.GetInt(SoundSettings.SOUND));
     }
 
