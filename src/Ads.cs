@@ -5,6 +5,7 @@ using UnityEngine.UI;
 public class Ads : MonoBehaviour
 {
     public string adUnitId;
+    private BannerView bannerV;
 
     // Use this for initialization
     void Start()
@@ -22,11 +23,16 @@ public class Ads : MonoBehaviour
 
     private void RequestBanner()
     {
-        BannerView bannerV = new BannerView(
+        bannerV = new BannerView(
             adUnitId,
             AdSize.Banner,
             AdPosition.Bottom);
         AdRequest requestv = new AdRequest.Builder().Build();
         bannerV.LoadAd(requestv);
+    }
+
+    void OnDestroy()
+    {
+        bannerV.Destroy();
     }
 }

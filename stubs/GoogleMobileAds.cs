@@ -1,5 +1,5 @@
 // Stand-in for the Google Mobile Ads plug-in: no ad network is reached. A loaded ad is ready at once,
-// and a banner loaded or an interstitial shown prints one line naming its ad unit.
+// and a banner loaded or removed or an interstitial shown prints one line naming its ad unit.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -39,6 +39,11 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request)
         {
             Console.WriteLine("Banner ad " + adUnitId + " at the " + position);
+        }
+
+        public void Destroy()
+        {
+            Console.WriteLine("Banner ad " + adUnitId + " removed");
         }
     }
 

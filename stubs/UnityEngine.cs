@@ -40,7 +40,7 @@ namespace UnityEngine
 
         public static void DestroyImmediate(Object obj)
         {
-            PlayerLoop.objects.Remove((GameObject)obj);
+            PlayerLoop.Destroy((GameObject)obj);
         }
     }
 
@@ -248,12 +248,12 @@ namespace UnityEngine
         public static int loadedLevel { get; private set; }
 
         /// <summary>
-        /// Removes every object not kept by DontDestroyOnLoad, makes the level's objects and wakes them.
+        /// Destroys every object not kept by DontDestroyOnLoad, makes the level's objects and wakes them.
         /// </summary>
         public static void LoadLevel(int index)
         {
             loadedLevel = index;
-            PlayerLoop.objects.RemoveAll(o => !o.kept);
+            PlayerLoop.objects.FindAll(o => !o.kept).ForEach(PlayerLoop.Destroy);
             PlayerLoop.levels[index]();
             PlayerLoop.WakeAll();
         }
@@ -312,6 +312,18 @@ namespace UnityEngine
                     script.awoken = true;
                     Call(script, "Awake");
                 }
+            }
+        }
+
+        /// <summary>
+        /// The object leaves the level, and its scripts that were awoken get OnDestroy.
+        /// </summary>
+        internal static void Destroy(GameObject o)
+        {
+            objects.Remove(o);
+            foreach (MonoBehaviour script in o.components.OfType<MonoBehaviour>().Where(s => s.awoken))
+            {
+                Call(script, "OnDestroy");
             }
         }
 

@@ -212,12 +212,13 @@ public class GameTests
     }
 
     [Fact]
-    public void BannerIsRequestedAtTheBottomEachLevelStart()
+    public void BannerIsRequestedAtTheBottomEachLevelStartAndRemovedWithItsLevel()
     {
         Launch();
         Assert.Equal(1, Count("Banner ad banner-ad-unit at the Bottom"));
         Run("new");
         Assert.Equal(2, Count("Banner ad banner-ad-unit at the Bottom"));
+        Assert.Equal(1, Count("Banner ad banner-ad-unit removed"));
     }
 
     static void AssertSound(bool muted, string sprite)
