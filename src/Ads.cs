@@ -5,7 +5,7 @@ using UnityEngine.UI;
 public class Ads : MonoBehaviour
 {
     public string adUnitId;
-    private BannerView bannerV;
+    private BannerView bannerView;
 
     // Use this for initialization
     void Start()
@@ -23,16 +23,16 @@ public class Ads : MonoBehaviour
 
     private void RequestBanner()
     {
-        bannerV = new BannerView(
+        bannerView = new BannerView(
             adUnitId,
             AdSize.Banner,
             AdPosition.Bottom);
-        AdRequest requestv = new AdRequest.Builder().Build();
-        bannerV.LoadAd(requestv);
+        AdRequest request = new AdRequest.Builder().Build();
+        bannerView.LoadAd(request);
     }
 
     void OnDestroy()
     {
-        bannerV.Destroy();
+        bannerView.Destroy();
     }
 }

@@ -150,8 +150,8 @@ public class PathFinder : MonoBehaviour
         {
             for (int j = 0; j < bg.numberFieldsHeight; j ++)
             {
-                var temp = bg.boardFieldManager[i, j];
-                add_vertex(temp.id, temp.neighbors);
+                var fieldManager = bg.boardFieldManager[i, j];
+                add_vertex(fieldManager.id, fieldManager.neighbors);
             }
         }
     }
