@@ -183,8 +183,7 @@ public class BoardGenerator : MonoBehaviour
             {
                 if (boardFieldManager[x, y].id == idOfField)
                 {
-                    Vector2 positionFromId = new Vector2(x, y);
-                    return positionFromId;
+                    return new Vector2(x, y);
                 }
             }
         }

@@ -62,8 +62,7 @@ public class FieldManager : MonoBehaviour
             // a win.
             if (!isMoved)
             {
-                int currentCatId = pf.currentId;
-                if (bg.edges.Contains(currentCatId))
+                if (bg.edges.Contains(pf.currentId))
                 {
                     GameState.isGameLost = true;
                 }

@@ -18,8 +18,7 @@ public class GameState : MonoBehaviour
         isGameLost = false;
         isGameWon = false;
         // GetInt returns 0 for a missing key, so the panel shows only on the very first launch.
-        int showHowtoPlay = PlayerPrefs.GetInt("FirstGame");
-        if (showHowtoPlay == 0)
+        if (PlayerPrefs.GetInt("FirstGame") == 0)
         {
             showHowToPlay();
             PlayerPrefs.SetInt("FirstGame", 1);
